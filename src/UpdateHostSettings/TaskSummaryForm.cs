@@ -51,7 +51,7 @@ namespace UpdateHostSettings
             }
 
             labelProtocol.Text = labelstr;
-            labelPrompt.Text = ( task_.TaskGatewayPrompt == GatewayPromptType.TPP_IMPERSONATE_LOGGEDIN ? 
+            labelPrompt.Text = ( task_.TaskGatewayPrompt == UHSTaskConnectAs.LoggedInUser ? 
                 "Current logged-in user" : task_.TaskGatewayUsername );
             // Here 0 means connected and -1 means unknown or closed. Any other value is an HRESULT
             // that is shown as error text.

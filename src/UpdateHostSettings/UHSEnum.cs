@@ -25,6 +25,22 @@ namespace UpdateHostSettings
   }
 
   /// <summary>
+  /// Host task results as the int that UHSTaskHost.TaskStatus holds.
+  /// </summary>
+  public static class UHSTaskHostStatus
+  {
+    public const int complete = (int)UHSHostTaskStatus.ok;
+    public const int notyetattempted = (int)UHSHostTaskStatus.init;
+    public const int unsupportedplatform = (int)UHSErrors.E_HOST_NOT_SUPPORTED;
+    public const int uptodate = (int)UHSErrors.S_HOST_ISUPTODATE;
+  }
+
+  public static class UHSTaskGWStatus
+  {
+    public const int Success = (int)UHSGatewayConnectStatus.ok;
+  }
+
+  /// <summary>
   /// Unlike the host statuses, init is 0 here and the later members count up from it in declaration
   /// order.
   /// </summary>

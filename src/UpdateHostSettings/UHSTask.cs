@@ -290,7 +290,7 @@ namespace UpdateHostSettings
 					// refreshed with the gateway data, and its task status is left as it is.
 					if (!this.TaskHosts.ContainsKey(host.key))
 					{
-						UHSTaskHost newHost = new UHSTaskHost(host.key, host.stationName, host.address, host.lastStatus, host.lastUpdate);
+						UHSTaskHost newHost = new UHSTaskHost(host.key, host.stationName, host.address, host.lastStatus, (DateTime)host.lastUpdate);
 						this.TaskHosts.Add(host.key, newHost);
 					}
 					else
@@ -299,7 +299,7 @@ namespace UpdateHostSettings
 						item.StationName = host.stationName;
 						item.NetworkAddress = host.address;
 						item.LastStatus = host.lastStatus;
-						item.LastUpdate = host.lastUpdate;
+						item.LastUpdate = (DateTime)host.lastUpdate;
 					}
 				}
 			}
@@ -346,7 +346,7 @@ namespace UpdateHostSettings
             DateTime dateTime = new DateTime(1970, 1, 1);
             foreach (IProxyHAHostReport hostReport in prxha.getHostReports(ProxySDKv10.HostReportType.hostreportInstall))
             {
-                DateTime dateTime1 = hostReport.dateTime;
+                DateTime dateTime1 = (DateTime)hostReport.dateTime;
                 if (dateTime1 <= dateTime)
                 {
                     continue;
@@ -676,7 +676,7 @@ namespace UpdateHostSettings
             {
                 LogManager.PrxLog.WriteInfo("TaskPrxGW_onDisconnect: Gateway ({1}) disconnected, hr=0x{0:x}", new object[] { hrResult, this.TaskGatewayStation });
                 this.AbortTask();
-                _ = (ProxyErrorInfo)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("F63231E2-2910-11E2-A0AC-005056C00008")));
+                _ = new ProxyErrorInfo();
                 MessageBox.Show(string.Format("Connection to Gateway {0} terminated.\nError code: 0x{1:X}\nError text: {2}", this.TaskGatewayStation, hrResult, UHSHelpers.ConvertHresultToErrorString(hrResult)));
             }
         }
@@ -876,7 +876,7 @@ namespace UpdateHostSettings
             }
             else if (taskGatewayStatus != 0)
             {
-                _ = (ProxyErrorInfo)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("F63231E2-2910-11E2-A0AC-005056C00008")));
+                _ = new ProxyErrorInfo();
                 str = string.Format("Task failed: {0} (0x{1:X})", UHSHelpers.ConvertHresultToErrorString(this.TaskGatewayStatus), this.TaskGatewayStatus);
             }
             else if (!this.versionsupport_)
@@ -949,7 +949,7 @@ namespace UpdateHostSettings
                 // product name.
                 if (this.prxgw_ == null)
                 {
-                    this.prxgw_ = (ProxyGW)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("F632313B-2910-11E2-A0AC-005056C00008")));
+                    this.prxgw_ = new ProxyGW();
                     string str = $"{BrandInfoManaged.Resource1.ProductName} Host Updater";
                     this.prxgw_.appname = str;
                     this.prxgw_.customization.productName = str;

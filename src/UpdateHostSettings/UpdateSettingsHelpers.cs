@@ -12,7 +12,7 @@ namespace UpdateHostSettings
         {
             // Created once for the process; if the class is not registered, the type initializer
             // throws and every member of this class becomes unusable.
-            prxcmn = (ProxyErrorInfo)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("F63231E2-2910-11E2-A0AC-005056C00008")));
+            prxcmn = new ProxyErrorInfo();
         }
 
         public static string StripCRLF(string input)

@@ -227,6 +227,7 @@ namespace ProxySDKv10
 		groupTypeSystem = 1073741824, //40000000  (1073741824)
 		groupTypeActiveDirectory = 536870912, //20000000  (536870912)
 		groupTypeVirtual = - 2147483648, //80000000  (-2147483648)
+		operatorBitFlag = 268435456, //10000000  (268435456)
 		/// <summary>
 		/// This mask covers bits 16 to 23. Sticky (0x10000) is the lowest bit in that range.
 		/// </summary>
