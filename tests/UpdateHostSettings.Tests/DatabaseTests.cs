@@ -78,12 +78,15 @@ namespace UpdateHostSettings.Tests
         [InlineData("6", "Wrong database version : 6")]
         public void UnusableVersionStopsTheStart(string version, string message)
         {
-            OldFile(version);
-            using (Dialogs dialogs = new Dialogs())
+            TestEnvironment.OnUiThread(() =>
             {
-                Assert.False(UHSDatabase.Instance.Initialize());
-                Assert.StartsWith(message, dialogs.Messages.Single());
-            }
+                OldFile(version);
+                using (Dialogs dialogs = new Dialogs())
+                {
+                    Assert.False(UHSDatabase.Instance.Initialize());
+                    Assert.StartsWith(message, dialogs.Messages.Single());
+                }
+            });
         }
 
         [Fact]

@@ -10,7 +10,7 @@ namespace UpdateHostSettings.Tests
     public class MainFormTests
     {
         /// <summary>
-        /// Shows the main window on a new configuration folder holding the given tasks.
+        /// Shows the main window on a new configuration folder holding the given tasks and their hosts.
         /// </summary>
         public static MainForm Open(params UHSTask[] tasks)
         {
@@ -18,6 +18,7 @@ namespace UpdateHostSettings.Tests
             foreach (UHSTask task in tasks)
             {
                 UHSTaskManager.Instance.AddTask(task);
+                UHSTaskManager.Instance.SaveTask(task);
             }
             MainForm form = new MainForm();
             form.Show();
@@ -38,33 +39,39 @@ namespace UpdateHostSettings.Tests
         [Fact]
         public void WindowListsStoredTasksAndSortsByColumnClicks()
         {
-            UHSTask beta = new UHSTask("Beta", "gw-b", "TCP/IP") { TaskStatus = UHSTaskStatus.verified };
-            UHSTask alpha = new UHSTask("Alpha", "gw-a", "TCP/IP") { TaskStatus = UHSTaskStatus.complete };
-            using (MainForm form = Open(beta, alpha))
+            TestEnvironment.OnUiThread(() =>
             {
-                Assert.Equal("Fabrikam Systems Host Updater", form.Text);
-                Assert.Equal(new[] { "Beta", "Alpha" }, Column(form, 0));
-                Assert.Equal(new[] { "verified", "complete" }, Column(form, 1));
+                UHSTask beta = new UHSTask("Beta", "gw-b", "TCP/IP") { TaskStatus = UHSTaskStatus.verified };
+                UHSTask alpha = new UHSTask("Alpha", "gw-a", "TCP/IP") { TaskStatus = UHSTaskStatus.complete };
+                using (MainForm form = Open(beta, alpha))
+                {
+                    Assert.Equal("Fabrikam Systems Host Updater", form.Text);
+                    Assert.Equal(new[] { "Beta", "Alpha" }, Column(form, 0));
+                    Assert.Equal(new[] { "verified", "complete" }, Column(form, 1));
 
-                MethodInfo click = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance);
-                click.Invoke(TaskList(form), new object[] { new ColumnClickEventArgs(2) });
-                Assert.Equal(new[] { "gw-a", "gw-b" }, Column(form, 2));
-                click.Invoke(TaskList(form), new object[] { new ColumnClickEventArgs(2) });
-                Assert.Equal(new[] { "gw-b", "gw-a" }, Column(form, 2));
-            }
+                    MethodInfo click = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.NonPublic | BindingFlags.Instance);
+                    click.Invoke(TaskList(form), new object[] { new ColumnClickEventArgs(2) });
+                    Assert.Equal(new[] { "gw-a", "gw-b" }, Column(form, 2));
+                    click.Invoke(TaskList(form), new object[] { new ColumnClickEventArgs(2) });
+                    Assert.Equal(new[] { "gw-b", "gw-a" }, Column(form, 2));
+                }
+            });
         }
 
         [Fact]
         public void HelpShowsTheMainWindowsHelp()
         {
-            using (MainForm form = Open())
+            TestEnvironment.OnUiThread(() =>
             {
-                Dialogs.Click(form, "buttonHelp");
+                using (MainForm form = Open())
+                {
+                    Dialogs.Click(form, "buttonHelp");
 
-                Form help = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Fabrikam Systems Host Updater Help");
-                Assert.Contains("Pause", help.Controls[0].Text);
-                help.Close();
-            }
+                    Form help = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Fabrikam Systems Host Updater Help");
+                    Assert.Contains("Pause", help.Controls[0].Text);
+                    help.Close();
+                }
+            });
         }
     }
 }
