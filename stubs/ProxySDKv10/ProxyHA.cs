@@ -47,6 +47,11 @@ namespace ProxySDKv10
             Settings = (Dictionary<string, object>)json["settings"];
         }
 
+        public string Gateway
+        {
+            get { return gateway_.Name; }
+        }
+
         public string key { get; private set; }
 
         public string protocol { get; private set; }
@@ -72,7 +77,7 @@ namespace ProxySDKv10
                 Reports.Add(new ProxyHAHostReport(DateTime.Now, string.Format("Install of {0}\r\nVersion {1} replaced version {2}\r\nResult: success", imageFile, imageVersion, Version)));
                 Version = imageVersion;
             }
-            LogManager.PrxLog.WriteInfo("Host stand-in {0}: upgraded to {1} from {2}", key, imageVersion, imageFile);
+            LogManager.PrxLog.WriteInfo("Host stand-in {0}/{1}: upgraded to {2} from {3}", gateway_.Name, key, imageVersion, imageFile);
             Task.Delay(500).ContinueWith(_ => gateway_.RaiseHostChanged(ActiveHostCtrlConnectionProperty.controlAdded | ActiveHostCtrlConnectionProperty.controlpropIsConnected, new ProxyGWHostCtrlConnection(this)));
         }
     }
@@ -171,7 +176,7 @@ namespace ProxySDKv10
                 {
                     host_.Settings[info[0].pstrName] = value;
                 }
-                LogManager.PrxLog.WriteInfo("Host stand-in {0}: setting {1} = {2}", host_.key, info[0].pstrName, new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(value));
+                LogManager.PrxLog.WriteInfo("Host stand-in {0}/{1}: setting {2} = {3}", host_.Gateway, host_.key, info[0].pstrName, new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(value));
             }
         }
 
