@@ -61,9 +61,11 @@ namespace UpdateHostSettings
         {
             string[] lines = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help.txt"));
             string text = string.Join(Environment.NewLine, lines.SkipWhile(l => l != "[" + topic + "]").Skip(1).TakeWhile(l => !l.StartsWith("[")));
-            Form help = new Form { Text = topic + " Help", Width = 520, Height = 420, StartPosition = FormStartPosition.CenterScreen };
-            help.Controls.Add(new TextBox { Text = text, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill });
+            Form help = new Form { Text = topic + " Help", Width = 760, Height = 420, StartPosition = FormStartPosition.CenterScreen };
+            TextBox view = new TextBox { Text = text.Trim(), Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Vertical, Dock = DockStyle.Fill };
+            help.Controls.Add(view);
             help.Show();
+            view.Select(0, 0);
         }
 
         private void MainForm_Load(object sender, EventArgs e)
@@ -171,7 +173,13 @@ namespace UpdateHostSettings
             {
                 return;
             }
-            EventHandler<UHSTaskEventArgs> reporter = (s, t) => BeginInvoke(new Action(() => ShowTask(task, t.Message)));
+            EventHandler<UHSTaskEventArgs> reporter = (s, t) =>
+            {
+                if (IsHandleCreated)
+                {
+                    BeginInvoke(new Action(() => ShowTask(task, t.Message)));
+                }
+            };
             task.TaskProgress += reporter;
             ShowTask(task, "Running");
             await task.RunTask();

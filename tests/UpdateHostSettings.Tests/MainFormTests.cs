@@ -73,5 +73,39 @@ namespace UpdateHostSettings.Tests
                 }
             });
         }
+
+        /// <summary>
+        /// Pumps the window's messages until done says so.
+        /// </summary>
+        public static void WaitFor(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddSeconds(60);
+            while (!done())
+            {
+                Assert.True(DateTime.Now < end);
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
+        [Fact]
+        public void RunShowsProgressAndClosingLeavesTheTaskToComeBackPaused()
+        {
+            TestEnvironment.OnUiThread(() =>
+            {
+                MainForm form = Open(WizardTests.StoredTask(TestEnvironment.Gateway(), "{}", "30"));
+                UHSTask task = UHSTaskManager.Instance.tasks_.Single();
+                TaskList(form).Items[0].Selected = true;
+                Dialogs.Click(form, "buttonRun");
+                WaitFor(() => Column(form, 4)[0].StartsWith("Pass 1 complete, 1 Hosts left to visit"));
+                Assert.Equal("running", Column(form, 1)[0]);
+
+                form.Close();
+                UHSTaskManager.Instance.LoadTasks();
+
+                Assert.Equal(UHSTaskStatus.paused, UHSTaskManager.Instance.tasks_.Single().TaskStatus);
+                WaitFor(() => task.TaskStatus == UHSTaskStatus.paused);
+            });
+        }
     }
 }
