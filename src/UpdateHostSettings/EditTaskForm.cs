@@ -363,7 +363,6 @@ namespace UpdateHostSettings
                 await working_.VerifyTask(true);
                 this.UseWaitCursor = false;
                 labelConnectAsNote.Visible = true;
-                labelVerifyProgress.Visible = false;
                 // Handlers are detached so that a second verify does not stack another reporter
                 // and canceler.
                 working_.TaskProgress -= reporter;

@@ -228,7 +228,7 @@ namespace ProxySDKv10
 
         public void connect(string station, string protocol, int port, GatewayPromptType prompt, string username, string credentials)
         {
-            disconnect();
+            Drop();
             Raise(() => onConnectProgress?.Invoke(1));
             StubGateway gateway = StubGateway.Find(station);
             int hr = 0;
@@ -290,7 +290,10 @@ namespace ProxySDKv10
             Raise(() => onActiveHostCtrlDataChanged?.Invoke(flags, connection));
         }
 
-        public void disconnect()
+        /// <summary>
+        /// Leaves the gateway connected to, if any, and returns it.
+        /// </summary>
+        private StubGateway Drop()
         {
             StubGateway gateway;
             lock (lock_)
@@ -302,6 +305,14 @@ namespace ProxySDKv10
             if (gateway != null)
             {
                 gateway.HostChanged -= HostChanged;
+            }
+            return gateway;
+        }
+
+        public void disconnect()
+        {
+            if (Drop() != null)
+            {
                 Raise(() => onDisconnect?.Invoke(0));
             }
         }

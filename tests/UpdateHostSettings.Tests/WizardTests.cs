@@ -130,7 +130,8 @@ namespace UpdateHostSettings.Tests
                     .Then(f => Showing(f, "panelGateway"))
                     .Then(f =>
                     {
-                        verifyMessage = Find<Label>(f, "labelVerifyProgress").Text;
+                        Label progress = Find<Label>(f, "labelVerifyProgress");
+                        verifyMessage = progress.Visible ? progress.Text : "(hidden)";
                         Click(f, "buttonCancel");
                     });
                     Click(form, "buttonNew");
