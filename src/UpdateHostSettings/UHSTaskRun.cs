@@ -105,6 +105,14 @@ namespace UpdateHostSettings
 		}
 
 		/// <summary>
+		/// True when every right in rights is among the host's maximum access.
+		/// </summary>
+		private static bool Grants(IProxySecurity_v9 security, UHSHostSettingsRights rights)
+		{
+			return (security.maxAccess & (int)rights) == (int)rights;
+		}
+
+		/// <summary>
 		/// Runs the task's steps on one host from the step it stopped at. The host ends with 0 when
 		/// every step is done, or with the code that stopped it; S_HOST_INSTALLSTARTED has it visited
 		/// again once it reconnects. The visit slot is released whatever happens.
@@ -140,16 +148,16 @@ namespace UpdateHostSettings
 						{
 							string msi = this.SelectMsi(this.ComputeHostBitness(prxha), taskStep);
 							string errMsg = "";
-							string version = string.IsNullOrEmpty(msi) ? "" : UHSTask.GetMsiVersion(msi, ref errMsg);
+							string version;
 							if (hostSettings[SupportedSettings.supportInstallHostUpgrade] == 0 || string.IsNullOrEmpty(msi))
 							{
 								result = (int)UHSErrors.E_HOST_NOT_SUPPORTED;
 							}
-							else if ((hostSettings.adminSecurity_v9.maxAccess & (int)UHSHostSettingsRights.HOSTINSTALLUPGRADE) != (int)UHSHostSettingsRights.HOSTINSTALLUPGRADE)
+							else if (!UHSTask.Grants(hostSettings.adminSecurity_v9, UHSHostSettingsRights.HOSTINSTALLUPGRADE))
 							{
 								result = (int)UHSErrors.E_ACCESSDENIED;
 							}
-							else if (version == "")
+							else if ((version = UHSTask.GetMsiVersion(msi, ref errMsg)) == "")
 							{
 								LogManager.PrxLog.WriteError(errMsg, new object[0]);
 								result = (int)UHSErrors.E_INVALIDARG;
@@ -171,11 +179,11 @@ namespace UpdateHostSettings
 						{
 							result = (int)UHSErrors.E_HOST_NOT_SUPPORTED;
 						}
-						else if ((hostSettings.settingsSecurity_v9.maxAccess & (int)UHSHostSettingsRights.HOSTSETTINGSWRITE) != (int)UHSHostSettingsRights.HOSTSETTINGSWRITE)
+						else if (!UHSTask.Grants(hostSettings.settingsSecurity_v9, UHSHostSettingsRights.HOSTSETTINGSWRITE))
 						{
 							result = (int)UHSErrors.E_HOSTSETTINGS_NOWRITE;
 						}
-						else if ((hostSettings.adminSecurity_v9.maxAccess & (int)(UHSHostSettingsRights.WRITE_DAC | UHSHostSettingsRights.WRITE_OWNER)) != (int)(UHSHostSettingsRights.WRITE_DAC | UHSHostSettingsRights.WRITE_OWNER))
+						else if (!UHSTask.Grants(hostSettings.adminSecurity_v9, UHSHostSettingsRights.WRITE_DAC | UHSHostSettingsRights.WRITE_OWNER))
 						{
 							result = (int)UHSErrors.E_HOSTSETTINGS_NOADMIN;
 						}
