@@ -40,6 +40,13 @@ namespace UpdateHostSettings
         /// Decides which page's handler runs for Next and Back.
         /// </summary>
         private PanelID currentPanelID_;
+        /// <summary>
+        /// True only while GotoPanel shows a page. Mono's Windows Forms disables the owner form
+        /// through Enabled while a message box or file dialog is open and enables it again after,
+        /// which raises EnabledChanged on the shown page too; the page handlers fill a page only
+        /// when this is set, so closing a dialog leaves the entries as they were typed.
+        /// </summary>
+        private bool showingPage_;
         private Dictionary<PanelID, System.Windows.Forms.Panel> panelMap_;
 
         public EditTaskForm(UpdateHostSettings.UHSTask Task)
@@ -189,11 +196,13 @@ namespace UpdateHostSettings
         private void GotoPanel(PanelID panelID)
         {
             currentPanelID_ = panelID;
+            showingPage_ = true;
             foreach (KeyValuePair<PanelID, Panel> p in panelMap_)
             {
                 p.Value.Enabled = (p.Key == panelID);
                 p.Value.Visible = (p.Key == panelID);
             }
+            showingPage_ = false;
         }
         private void buttonNext_Click(object sender, EventArgs e)
         {
@@ -580,7 +589,7 @@ namespace UpdateHostSettings
 
         private void panelTaskName_EnabledChanged(object sender, EventArgs e)
         {
-            if (panelTaskName.Enabled)
+            if (panelTaskName.Enabled && showingPage_)
             {
                 textBoxTaskName.Text = working_.TaskDescription;
                 if (working_.TaskSteps.Count > 0)
@@ -601,7 +610,7 @@ namespace UpdateHostSettings
         }
         private void panelGateway_EnabledChanged(object sender, EventArgs e)
         {
-            if (panelGateway.Enabled)
+            if (panelGateway.Enabled && showingPage_)
             {
                 // Filling the fields below raises the TextChanged and CheckedChanged handlers,
                 // which clear warningShown_. It is saved here and restored after, so just showing
@@ -624,7 +633,7 @@ namespace UpdateHostSettings
         }
         private void panelGroups_EnabledChanged(object sender, EventArgs e)
         {
-            if (panelGroups.Enabled)
+            if (panelGroups.Enabled && showingPage_)
             {
                 labelLastMessageGroups.Text = lastMessage_;
                 int numGroups = LoadGroups();
@@ -635,7 +644,7 @@ namespace UpdateHostSettings
         }
         private void panelStepJson_EnabledChanged(object sender, EventArgs e)
         {
-            if (panelStepJson.Enabled)
+            if (panelStepJson.Enabled && showingPage_)
             {
                 labelLastMessageJson.Text = lastMessage_;
                 int index = working_.TaskSteps.Count - 1;
@@ -645,7 +654,7 @@ namespace UpdateHostSettings
         }
         private void panelStepMsi_EnabledChanged(object sender, EventArgs e)
         {
-            if (panelStepMsi.Enabled)
+            if (panelStepMsi.Enabled && showingPage_)
             {
                 labelLastMessageMsi.Text = lastMessage_;
                 if (working_.TaskSteps.Count > 0)

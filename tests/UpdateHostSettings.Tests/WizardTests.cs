@@ -61,6 +61,7 @@ namespace UpdateHostSettings.Tests
                 string gateway = TestEnvironment.Gateway();
                 List<string> groupNames = null;
                 bool childChecked = false;
+                string typedJson = null;
                 using (MainForm form = MainFormTests.Open(new UHSTask("Sales settings", gateway, "TCP/IP")))
                 using (Dialogs dialogs = new Dialogs())
                 {
@@ -86,6 +87,7 @@ namespace UpdateHostSettings.Tests
                     {
                         Find<TextBox>(f, "textBoxJson").Text = "{\"a\": }";
                         Click(f, "buttonNext");
+                        typedJson = Find<TextBox>(f, "textBoxJson").Text;
                         Find<TextBox>(f, "textBoxJson").Text = "{\"ShowBugPanel\": 0}";
                         Click(f, "buttonNext");
                     });
@@ -96,6 +98,7 @@ namespace UpdateHostSettings.Tests
                     Assert.Equal("Please select one or more Gateway Groups", dialogs.Messages[0]);
                     Assert.StartsWith("Errors encountered parsing JSON:\nInvalid object passed in", dialogs.Messages[1]);
                     Assert.Equal(2, dialogs.Messages.Count);
+                    Assert.Equal("{\"a\": }", typedJson);
                     UHSTask task = UHSTaskManager.Instance.tasks_.Last();
                     Assert.Equal("Sales settings (1)", task.TaskDescription);
                     Assert.Equal(UHSTaskStatus.verified, task.TaskStatus);
@@ -114,6 +117,7 @@ namespace UpdateHostSettings.Tests
             {
                 string gateway = TestEnvironment.Gateway();
                 string verifyMessage = null;
+                string[] typed = null;
                 using (MainForm form = MainFormTests.Open())
                 using (Dialogs dialogs = new Dialogs())
                 {
@@ -125,6 +129,7 @@ namespace UpdateHostSettings.Tests
                         Gateway(f, "", "", "admin");
                         Gateway(f, gateway, "", "");
                         Gateway(f, gateway, "70000", "admin");
+                        typed = new[] { "textBoxStation", "comboBoxPort", "textBoxUsername" }.Select(n => Find<Control>(f, n).Text).ToArray();
                         Gateway(f, "nosuchgateway", "", "admin");
                     })
                     .Then(f => Showing(f, "panelGateway"))
@@ -137,6 +142,7 @@ namespace UpdateHostSettings.Tests
                     Click(form, "buttonNew");
 
                     Assert.Equal(new[] { "Please enter a Task name.", "Please enter a Gateway specifier.", "Please enter a username.", "Please enter a valid port number between 1 and 65535." }, dialogs.Messages);
+                    Assert.Equal(new[] { gateway, "70000", "admin" }, typed);
                     Assert.Equal("Task failed: The gateway could not be found. (0x80072AF9)", verifyMessage);
                     Assert.Empty(UHSTaskManager.Instance.tasks_);
                 }
