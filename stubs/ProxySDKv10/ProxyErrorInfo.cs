@@ -28,7 +28,7 @@ namespace ProxySDKv10
             { 0xC004C054, "Net Session: authentication error." },
             { 0x80072AF9, "The gateway could not be found." },
             { 0x8007089A, "Not connected." },
-            { 0x800706BA, "The host is not available." },
+            { 0x800706BA, "The RPC server is unavailable." },
         };
 
         internal static string Text(int hr)

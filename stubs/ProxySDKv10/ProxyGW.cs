@@ -36,6 +36,7 @@ namespace ProxySDKv10
         private static readonly Dictionary<string, StubGateway> loaded_ = new Dictionary<string, StubGateway>(StringComparer.OrdinalIgnoreCase);
 
         public string Name;
+        public string FilePath;
         public ProxyVersion Version;
         public Dictionary<string, object> Accounts;
         public UserCategoryEnum LoggedInCategory;
@@ -49,15 +50,17 @@ namespace ProxySDKv10
         {
             lock (loaded_)
             {
+                // A gateway whose file is gone is gone, even when it was loaded before.
+                string file = Path.Combine(Environment.GetEnvironmentVariable("GATEWAY_STUB_DIR") ?? ".", station + ".json");
+                if (station.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || !File.Exists(file))
+                {
+                    return null;
+                }
                 StubGateway gateway;
                 if (!loaded_.TryGetValue(station, out gateway))
                 {
-                    string file = Path.Combine(Environment.GetEnvironmentVariable("GATEWAY_STUB_DIR") ?? ".", station + ".json");
-                    if (station.IndexOfAny(Path.GetInvalidFileNameChars()) >= 0 || !File.Exists(file))
-                    {
-                        return null;
-                    }
                     gateway = new StubGateway(station, (Dictionary<string, object>)new JavaScriptSerializer().DeserializeObject(File.ReadAllText(file)));
+                    gateway.FilePath = file;
                     loaded_[station] = gateway;
                 }
                 return gateway;
@@ -163,6 +166,9 @@ namespace ProxySDKv10
 
         private const int E_USERNAME_NOT_FOUND = unchecked((int)0x8A0C1007);
 
+        /// <summary>HRESULT of a connection ended because its gateway went away.</summary>
+        private const int E_RPC_SERVER_UNAVAILABLE = unchecked((int)0x800706BA);
+
         private readonly SynchronizationContext context_ = SynchronizationContext.Current;
 
         private readonly object lock_ = new object();
@@ -170,6 +176,9 @@ namespace ProxySDKv10
         private StubGateway gateway_;
 
         private ProxyAuthenticatedUser user_;
+
+        /// <summary>Checks every second, while connected, that the gateway's file is still there.</summary>
+        private Timer watch_;
 
         public ProxyGW()
         {
@@ -279,6 +288,7 @@ namespace ProxySDKv10
                 gateway_ = gateway;
                 user_ = user;
                 settings = new ProxyGWSettings(gateway);
+                watch_ = new Timer(_ => Watch(gateway), null, 1000, 1000);
             }
             gateway.HostChanged += HostChanged;
             LogManager.PrxLog.WriteInfo("Gateway stand-in: {0} connected to {1} as {2}", appname, station, user.userName);
@@ -291,16 +301,34 @@ namespace ProxySDKv10
         }
 
         /// <summary>
-        /// Leaves the gateway connected to, if any, and returns it.
+        /// A gateway whose file was removed has gone away: the connection to it ends with an error.
         /// </summary>
-        private StubGateway Drop()
+        private void Watch(StubGateway gateway)
+        {
+            if (!File.Exists(gateway.FilePath) && Drop(gateway) != null)
+            {
+                LogManager.PrxLog.WriteInfo("Gateway stand-in: {0} went away, connection of {1} dropped", gateway.Name, appname);
+                Raise(() => onDisconnect?.Invoke(E_RPC_SERVER_UNAVAILABLE));
+            }
+        }
+
+        /// <summary>
+        /// Leaves the gateway connected to, if any (and only if it is the given one), and returns it.
+        /// </summary>
+        private StubGateway Drop(StubGateway only = null)
         {
             StubGateway gateway;
             lock (lock_)
             {
                 gateway = gateway_;
+                if (only != null && gateway != only)
+                {
+                    return null;
+                }
                 gateway_ = null;
                 user_ = null;
+                watch_?.Dispose();
+                watch_ = null;
             }
             if (gateway != null)
             {

@@ -138,5 +138,30 @@ namespace UpdateHostSettings.Tests
             Assert.Equal(UHSTaskStatus.paused, task.TaskStatus);
             Assert.EndsWith("1 Visits", WizardTests.Rows("SELECT StatValue FROM TaskStats WHERE TaskId = ? AND StatName = 'VisitHosts' ORDER BY StatTime DESC", task.TaskId).First()[0]);
         }
+
+        [Fact]
+        public void GatewayThatGoesAwayEndsTheRunPausedAndTheHostsKeepTheirResults()
+        {
+            TestEnvironment.OnUiThread(() =>
+            {
+                string gateway = TestEnvironment.Gateway();
+                UHSTask task = Stored(gateway, new[] { "10", "30" }, new UHSTaskStep(UHSTaskStepType.applyjson, "", "{}"));
+                bool passed = false;
+                task.TaskProgress += (s, e) => passed |= e.Message.StartsWith("Pass 1 complete");
+                using (Dialogs dialogs = new Dialogs())
+                {
+                    Task run = task.RunTask();
+                    MainFormTests.WaitFor(() => passed);
+                    File.Delete(Path.Combine(Environment.GetEnvironmentVariable("GATEWAY_STUB_DIR"), gateway + ".json"));
+                    MainFormTests.WaitFor(() => run.IsCompleted);
+
+                    Assert.Equal(new[] { "Connection to Gateway " + gateway + " terminated.\nError code: 0x800706BA\nError text: The RPC server is unavailable." }, dialogs.Messages);
+                }
+                Assert.Equal(UHSTaskStatus.paused, task.TaskStatus);
+                Assert.Equal(new Dictionary<string, int> { { "w=1001", 0 }, { "w=1002", 0 }, { "w=1005", HostUnavailable } }, Results(task));
+                Assert.Equal(((int)UHSTaskStatus.paused).ToString(), WizardTests.Rows("SELECT TaskStatus FROM Tasks WHERE TaskId = ?", task.TaskId).Single()[0]);
+                Assert.Equal(0, task.TaskPrxGW.currentStation.isConnected);
+            });
+        }
     }
 }
