@@ -107,7 +107,7 @@ namespace UpdateHostSettings
     /// <summary>
     /// Unspecified error
     /// </summary>
-    E_FAIL = (-2147221499), /* 0x80040005 */ //(0x80040005)
+    E_FAIL = (-2147467259), /* 0x80004005 */ //(0x80004005)
     /// <summary>
     /// One or more arguments are invalid
     /// </summary>

@@ -13,7 +13,7 @@ namespace ProxySDKv10
             { 0x0A0D0401, "The Host install has started." },
             { 0x0A0D0402, "The Host is already up to date." },
             { 0x8000FFFF, "Unexpected error." },
-            { 0x80040005, "Unspecified error." },
+            { 0x80004005, "Unspecified error." },
             { 0x80070057, "One or more arguments are invalid." },
             { 0x80070005, "Access denied." },
             { 0x8A0C1007, "The authentication user name or password was not found." },

@@ -140,6 +140,21 @@ namespace UpdateHostSettings.Tests
         }
 
         [Fact]
+        public async Task HostThatFailsWithAFinalCodeEndsTheRunWithoutAnotherPass()
+        {
+            string gateway = TestEnvironment.Gateway(g => TestEnvironment.Host(g, "w=1005")["connectHr"] = unchecked((int)0x80004005));
+            UHSTask task = Stored(gateway, new[] { "30" }, new UHSTaskStep(UHSTaskStepType.applyjson, "", "{}"));
+
+            Task run = Task.Run(() => task.RunTask());
+            bool ended = await Task.WhenAny(run, Task.Delay(TimeSpan.FromSeconds(60))) == run;
+            task.AbortTask();
+
+            Assert.True(ended);
+            Assert.Equal(UHSTaskStatus.complete, task.TaskStatus);
+            Assert.Equal((int)UHSErrors.E_FAIL, task.TaskHosts["w=1005"].TaskStatus);
+        }
+
+        [Fact]
         public void GatewayThatGoesAwayEndsTheRunPausedAndTheHostsKeepTheirResults()
         {
             TestEnvironment.OnUiThread(() =>
