@@ -780,8 +780,9 @@ namespace UpdateHostSettings
                     if (!bVerifyGatewayConnectivityOnly && (this.TaskType == UHSTaskType.installUpgrade || this.TaskType == UHSTaskType.both))
                     {
                         // Installer paths are read from the first step. TaskData holds the 32-bit
-                        // image and TaskLongData the 64-bit image. An empty path skips that check.
-                        string taskData = this.TaskSteps[0].TaskData;
+                        // image and TaskLongData the 64-bit image. An empty or missing path skips
+                        // that check.
+                        string taskData = this.TaskSteps[0].TaskData ?? "";
                         if (taskData.Length > 0 && !File.Exists(taskData))
                         {
                             str = string.Format("32-bit Install Image file {0} does not exist or is inaccessible.", taskData);
@@ -798,7 +799,7 @@ namespace UpdateHostSettings
                                 num = -2147024809;
                             }
                         }
-                        string taskLongData = this.TaskSteps[0].TaskLongData;
+                        string taskLongData = this.TaskSteps[0].TaskLongData ?? "";
                         // The 64-bit image is checked only if the 32-bit check passed, so only the
                         // first error message is kept.
                         if (num == 0 && taskLongData.Length > 0)

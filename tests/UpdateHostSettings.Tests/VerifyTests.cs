@@ -8,7 +8,7 @@ namespace UpdateHostSettings.Tests
 {
     public class VerifyTests
     {
-        private static async Task<UHSTask> Verify(string account, string version = "10.1.3478", bool systemGroupsOnly = false)
+        private static async Task<UHSTask> Verify(string account, string version = "10.1.3478", bool systemGroupsOnly = false, params UHSTaskStep[] steps)
         {
             string gateway = TestEnvironment.Gateway(g =>
             {
@@ -19,6 +19,7 @@ namespace UpdateHostSettings.Tests
                 }
             });
             UHSTask task = new UHSTask("Verify", gateway, "TCP/IP|2303", account == null ? UHSTaskConnectAs.LoggedInUser : UHSTaskConnectAs.SpecificUser) { TaskGatewayUsername = account ?? "" };
+            task.TaskSteps.AddRange(steps);
             await Task.Run(() => task.VerifyTask());
             return task;
         }
@@ -64,6 +65,16 @@ namespace UpdateHostSettings.Tests
             Assert.StartsWith(warning, task.TaskStatusErrorMessage);
             Assert.Equal(account == "limited", task.IsLimitedAdmin);
             Assert.Equal(systemGroupsOnly, task.HasZeroGroupCount);
+        }
+
+        [Fact]
+        public async Task InstallTaskWithOnlyA64BitImageIsVerified()
+        {
+            string image = MsiTests.MakeMsi("Host-x64.msi", "10.1.3500", "AMD64");
+            UHSTask task = await Verify("admin", steps: new UHSTaskStep(UHSTaskStepType.installUpgrade, null, image));
+
+            Assert.Equal(UHSTaskStatus.verified, task.TaskStatus);
+            Assert.Equal("Task Verified", task.TaskStatusErrorMessage);
         }
 
         [Fact]
