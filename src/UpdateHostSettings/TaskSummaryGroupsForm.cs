@@ -66,6 +66,7 @@ namespace UpdateHostSettings
                     parent.Add(tn);
                     // Gray text marks the entries as display-only.
                     tn.ForeColor = System.Drawing.SystemColors.GrayText;
+                    numgroups += 1;
 
                     PopulateTreeView(group.getGroups(), tn.Nodes, working, ref numgroups);
                     tn.Expand();

@@ -223,6 +223,7 @@ namespace UpdateHostSettings.Tests
                 task.TaskHosts.Add("w=1004", new UHSTaskHost("w=1004", "ACCT-02", "acct-02", 0, DateTime.Now) { TaskStatus = (int)UHSErrors.E_HOST_NOT_SUPPORTED });
                 Dictionary<string, string> labels = null;
                 List<string> checkedGroups = null;
+                int loadedGroups = 0;
                 using (MainForm form = MainFormTests.Open(task))
                 using (Dialogs dialogs = new Dialogs())
                 {
@@ -243,6 +244,7 @@ namespace UpdateHostSettings.Tests
                                 return false;
                             }
                             checkedGroups = Find<TreeView>(f, "treeViewGroups").Nodes.Cast<TreeNode>().Where(n => n.Checked).Select(n => n.Text).ToList();
+                            loadedGroups = ((TaskSummaryGroupsForm)f).LoadGroups(UHSTaskManager.Instance.tasks_.Single());
                             f.Close();
                             return true;
                         })
@@ -258,6 +260,7 @@ namespace UpdateHostSettings.Tests
                 Assert.Equal("1. applyjson", labels["labelTaskSteps"]);
                 Assert.Equal(new[] { "1", "1", "1", "0", "3" }, new[] { labels["labelSuccessHosts"], labels["labelFailedHosts"], labels["labelUnsupportedHosts"], labels["labelInitHosts"], labels["labelTotalHosts"] });
                 Assert.Equal(new[] { "Sales", "Accounting" }, checkedGroups);
+                Assert.Equal(5, loadedGroups);
             });
         }
     }
