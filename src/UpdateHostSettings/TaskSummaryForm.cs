@@ -166,6 +166,7 @@ namespace UpdateHostSettings
                 TaskSummaryGroupsForm frm = new TaskSummaryGroupsForm();
                 frm.LoadGroups(task_);
                 frm.ShowDialog();
+                frm.Dispose();
             }
             else
             {
