@@ -234,9 +234,7 @@ namespace UpdateHostSettings
 					odbcCommand.Parameters["StatValue"].Value = StatValue;
 					odbcCommand.Parameters.Add("StatTime", OdbcType.DateTime);
 					odbcCommand.Parameters["StatTime"].Value = DateTime.Now;
-					// The insert is started but not awaited, so an error while it runs is not
-					// caught here.
-					odbcCommand.ExecuteNonQueryAsync();
+					odbcCommand.ExecuteNonQuery();
 				}
 				catch (Exception exception)
 				{
