@@ -101,6 +101,7 @@ namespace UpdateHostSettings
                 Proxy.Log.LogManager.PrxLog.WriteError("UHSDatabase::Initialize error in verifying version:");
                 Proxy.Log.LogManager.PrxLog.WriteException(exception);
                 MessageBox.Show(string.Format("Can't verify database version : {0}", exception.Message), MainForm.brandedname_);
+                connection_.Close();
                 return false;
             }
             // The upgrades run in order, each from the version before it. An upgrade that fails
@@ -126,6 +127,7 @@ namespace UpdateHostSettings
             if (databaseversion != databaseversion_)
             {
                 MessageBox.Show(string.Format("Wrong database version : {0}\nProgram was compiled for version {1}", databaseversion, databaseversion_), MainForm.brandedname_);
+                connection_.Close();
                 return false;
             }
             return true;
