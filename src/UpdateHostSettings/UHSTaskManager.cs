@@ -204,6 +204,7 @@ namespace UpdateHostSettings
                 {
                     LogManager.PrxLog.WriteError("UHSTaskManager::AddTask updating database error:");
                     LogManager.PrxLog.WriteException(exception);
+                    MessageBox.Show(string.Format("Error adding task : {0}", exception.Message));
                 }
                 connectionTemp.Close();
             }
@@ -308,6 +309,7 @@ namespace UpdateHostSettings
                 {
                     LogManager.PrxLog.WriteError("UHSTaskManager::SaveTask updating database error:");
                     LogManager.PrxLog.WriteException(exception);
+                    MessageBox.Show(string.Format("Error saving task : {0}", exception.Message));
                 }
                 connectionTemp.Close();
             }
