@@ -169,14 +169,13 @@ namespace ProxySDKv10
                 PROPBAG2[] info = new PROPBAG2[1];
                 uint got;
                 pPropBag.GetPropertyInfo(i, 1, info, out got);
-                object value;
-                int hr;
-                pPropBag.Read(1, info, pErrLog, out value, out hr);
+                object[] value = new object[1];
+                pPropBag.Read(1, info, pErrLog, value, new int[1]);
                 lock (host_)
                 {
-                    host_.Settings[info[0].pstrName] = value;
+                    host_.Settings[info[0].pstrName] = value[0];
                 }
-                LogManager.PrxLog.WriteInfo("Host stand-in {0}/{1}: setting {2} = {3}", host_.Gateway, host_.key, info[0].pstrName, new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(value));
+                LogManager.PrxLog.WriteInfo("Host stand-in {0}/{1}: setting {2} = {3}", host_.Gateway, host_.key, info[0].pstrName, new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(value[0]));
             }
         }
 

@@ -34,12 +34,15 @@ namespace ProxySDKv10
             }
         }
 
-        public void Read(uint cProperties, PROPBAG2[] pPropBag, IErrorLog pErrLog, out object pvarValue, out int phrError)
+        public void Read(uint cProperties, PROPBAG2[] pPropBag, IErrorLog pErrLog, object[] pvarValue, int[] phrError)
         {
-            string name = pPropBag[0].pstrName;
-            int index = properties_.FindIndex(p => p.Key == name);
-            pvarValue = index >= 0 ? properties_[index].Value : null;
-            phrError = index >= 0 ? 0 : unchecked((int)0x80070057);
+            for (int i = 0; i < cProperties; i++)
+            {
+                string name = pPropBag[i].pstrName;
+                int index = properties_.FindIndex(p => p.Key == name);
+                pvarValue[i] = index >= 0 ? properties_[index].Value : null;
+                phrError[i] = index >= 0 ? 0 : unchecked((int)0x80070057);
+            }
         }
 
         public void Write(uint cProperties, PROPBAG2[] pPropBag, ref object pvarValue)

@@ -18,7 +18,7 @@ namespace PROXY.OLE.Interop
 	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("3127CA40-446E-11CE-8135-00AA004BB851")]		// IErrorLog
 	public interface IErrorLog
 	{
-		void AddError(string pszPropName, EXCEPINFO[] pExcepInfo);
+		void AddError([MarshalAs(UnmanagedType.LPWStr)] string pszPropName, [MarshalAs(UnmanagedType.LPArray, SizeConst = 1)] EXCEPINFO[] pExcepInfo);
 	}
 
 	/// <summary>
@@ -29,12 +29,12 @@ namespace PROXY.OLE.Interop
 	{
 		public ushort wCode;
 		public ushort wReserved;
-		public string bstrSource;
-		public string bstrDescription;
-		public string bstrHelpFile;
+		[MarshalAs(UnmanagedType.BStr)] public string bstrSource;
+		[MarshalAs(UnmanagedType.BStr)] public string bstrDescription;
+		[MarshalAs(UnmanagedType.BStr)] public string bstrHelpFile;
 		public uint dwHelpContext;
-		public uint pvReserved;
-		public uint pfnDeferredFillIn;
+		public IntPtr pvReserved;
+		public IntPtr pfnDeferredFillIn;
 		public int scode;
 	}
 
@@ -51,19 +51,19 @@ namespace PROXY.OLE.Interop
 			 uint cProperties,
 
 			// [in] array of PROPBAG2 structures, one per property
-			 PROPBAG2[] pPropBag,
+			 [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] PROPBAG2[] pPropBag,
 
 			// [in] optioanl error log for errors that occur while reading the properties.
 			 IErrorLog pErrLog,
 
 			// [out] array of variants - one per property, this array supplies storage
 			// for the property data.
-			 out object pvarValue,
+			 [Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] object[] pvarValue,
 
 			// [out] array of HRESULTs - one per property, receives the error HRESULT of
 			// the property - S_OK indicates success (errors can mean the property was not
 			// found or the data could not be coerced into the specified type).
-			 out int phrError);
+			 [Out, MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] int[] phrError);
 
 		void Write(uint cProperties,
 			 PROPBAG2[] pPropBag,
