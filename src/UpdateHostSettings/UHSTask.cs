@@ -737,8 +737,8 @@ namespace UpdateHostSettings
                     // more, by a 10.1+ build exactly 42, or by a 9.x build of 3098 or more. For
                     // example, 10.0 build 3000 is not supported, and 9.5 build 3100 is.
                     this.versionsupport_ = gatewayVersion.major > 10
-                        || (this.IsV10 && (gatewayVersion.buildNo >= 3478 || (gatewayVersion.minor >= 1 && gatewayVersion.buildNo == 42)))
-                        || (gatewayVersion.major == 9 && gatewayVersion.buildNo >= 3098);
+                        || (this.IsV10 && (gatewayVersion.buildNo >= (int)UHSBuildNos.v10min || (gatewayVersion.minor >= 1 && gatewayVersion.buildNo == 42)))
+                        || (gatewayVersion.major == 9 && gatewayVersion.buildNo >= (int)UHSBuildNos.v9min);
                     this.accountsupport_ = this.TaskPrxGW.currentAuthenticatedUser.userCategory == UserCategoryEnum.usercatSystem;
                     this.limitedadmin_ = this.TaskPrxGW.currentAuthenticatedUser.userCategory == UserCategoryEnum.usercatLimitedAdmin;
                     // Only gateways with major version 10 or higher use getAllGroups. Older ones
@@ -792,9 +792,8 @@ namespace UpdateHostSettings
                             if (UHSTask.GetHostMsiVersion(taskData, false, ref str1) == "")
                             {
                                 str = string.Format("32-bit Install Image file {0} is invalid. {1}", taskData, str1);
-                                // This is the HRESULT for an invalid argument, 0x80070057. The
-                                // same value is in DontBother_.
-                                num = -2147024809;
+                                // The same value is in DontBother_.
+                                num = (int)UHSErrors.E_INVALIDARG;
                             }
                         }
                         string taskLongData = this.TaskSteps[0].TaskLongData ?? "";
@@ -813,7 +812,7 @@ namespace UpdateHostSettings
                                 if (UHSTask.GetHostMsiVersion(taskLongData, true, ref str2) == "")
                                 {
                                     str = string.Format("64-bit Install Image file {0} is invalid. {1}", taskLongData, str2);
-                                    num = -2147024809;
+                                    num = (int)UHSErrors.E_INVALIDARG;
                                 }
                             }
                         }
@@ -992,8 +991,8 @@ namespace UpdateHostSettings
 
         static UHSTask()
         {
-            UHSTask.DontBother_ = new int[] { -2147024891, -2147467259, -2147418113, -2147024809, -1978858743, 168625154, -1978920953, -1978920952, -1978920951, -1978858998, -1978858997, -1073430519, -1073430518, -1073430500, -1073430444 };
-            UHSTask.s_InterestingActiveHostCtrlConnectionProperties = 1073741968;
+            UHSTask.DontBother_ = new int[] { (int)UHSErrors.E_ACCESSDENIED, (int)UHSErrors.E_FAIL, (int)UHSErrors.E_UNEXPECTED, (int)UHSErrors.E_INVALIDARG, (int)UHSErrors.E_HOST_NOT_SUPPORTED, (int)UHSErrors.S_HOST_ISUPTODATE, (int)UHSErrors.E_GATEWAY_HOST_REQUIRED_USERNAME, (int)UHSErrors.E_GATEWAY_HOST_REQUIRED_PASSWORD, (int)UHSErrors.E_GATEWAY_HOST_ACCESS_DENIED, (int)UHSErrors.E_HOSTSETTINGS_NOWRITE, (int)UHSErrors.E_HOSTSETTINGS_NOADMIN, (int)UHSErrors.E_NETSESSION_REQUIRES_OLD_PASSWORD, (int)UHSErrors.E_NETSESSION_REQUIRES_USERNAME_PASSWORD, (int)UHSErrors.E_NETSESSION_CONNECT_ACCESS_DENIED, (int)UHSErrors.E_NETSESSION_END2ENDAUTH_FAILURE };
+            UHSTask.s_InterestingActiveHostCtrlConnectionProperties = (int)(ActiveHostCtrlConnectionProperty.controlAdded | ActiveHostCtrlConnectionProperty.controlpropIsControl | ActiveHostCtrlConnectionProperty.controlpropIsConnected);
             UHSTask.CREDENTIALS_ACCESS_TOKEN_FOLLOWS_NOPIPE = "[<Token>]";
         }
     }
