@@ -175,7 +175,7 @@ namespace UpdateHostSettings
 			}
 			// An exact match against DontBother_ is treated as final, and the host is not visited
 			// again.
-			return !Enumerable.Any(DontBother_, (int e) => e == HostStatus);
+			return !DontBother_.Any(e => e == HostStatus);
 		}
 
 		public UHSTask(string Description, string GatewayStation, string GatewayProtocolAndPort, UHSTaskConnectAs PromptForAccount = UHSTaskConnectAs.SpecificUser) : this()
@@ -217,7 +217,7 @@ namespace UpdateHostSettings
 		public void RecordStat(string StatName, string StatValue)
 		{
 			string str = string.Format("RecordStat({0}, {1})", StatName, StatValue);
-			LogManager.PrxLog.WriteInfo(str, new object[0]);
+			LogManager.PrxLog.WriteInfo(str);
 			using (OdbcConnection odbcConnection = new OdbcConnection(UHSDatabase.Instance.ConnectionString))
 			{
 				try
@@ -238,7 +238,7 @@ namespace UpdateHostSettings
 				}
 				catch (Exception exception)
 				{
-					LogManager.PrxLog.WriteError("RecordStat error:", new object[0]);
+					LogManager.PrxLog.WriteError("RecordStat error:");
 					LogManager.PrxLog.WriteException(exception);
 				}
 			}
@@ -249,18 +249,18 @@ namespace UpdateHostSettings
 		/// </summary>
 		private string SecureStringToString(SecureString value)
 		{
-			IntPtr zero = IntPtr.Zero;
-			string stringUni;
+			IntPtr unmanaged = IntPtr.Zero;
+			string plain;
 			try
 			{
-				zero = Marshal.SecureStringToGlobalAllocUnicode(value);
-				stringUni = Marshal.PtrToStringUni(zero);
+				unmanaged = Marshal.SecureStringToGlobalAllocUnicode(value);
+				plain = Marshal.PtrToStringUni(unmanaged);
 			}
 			finally
 			{
-				Marshal.ZeroFreeGlobalAllocUnicode(zero);
+				Marshal.ZeroFreeGlobalAllocUnicode(unmanaged);
 			}
-			return stringUni;
+			return plain;
 		}
 
 		/// <summary>
@@ -313,10 +313,10 @@ namespace UpdateHostSettings
 				{
 					return;
 				}
-				SortedSet<string> strs = new SortedSet<string>();
+				SortedSet<string> visited = new SortedSet<string>();
 				foreach (string taskGroupId in this.TaskGroupIds)
 				{
-					this.RecursiveGetHostsForGroup(allGroups, taskGroupId, strs);
+					this.RecursiveGetHostsForGroup(allGroups, taskGroupId, visited);
 					if (this.abort_)
 					{
 						break;
@@ -325,13 +325,13 @@ namespace UpdateHostSettings
 			}
 			catch (Exception exception)
 			{
-				LogManager.PrxLog.WriteError("GetHosts error:", new object[0]);
+				LogManager.PrxLog.WriteError("GetHosts error:");
 				LogManager.PrxLog.WriteException(exception);
 				// On failure, hosts already collected are kept, and the exception HResult is
 				// recorded as the gateway status.
 				this.TaskGatewayStatus = exception.HResult;
 			}
-			this.RecordStat("GetHosts", string.Format("Complete: {0} Hosts, {1} Status(-1), {2} Status(-2), {3} Status(0)", new object[] { this.TaskHosts.Count, this.TaskHosts.Where<KeyValuePair<string, UHSTaskHost>>((KeyValuePair<string, UHSTaskHost> pr) => pr.Value.TaskStatus == -1).Count<KeyValuePair<string, UHSTaskHost>>(), this.TaskHosts.Where<KeyValuePair<string, UHSTaskHost>>((KeyValuePair<string, UHSTaskHost> pr) => pr.Value.TaskStatus == -2).Count<KeyValuePair<string, UHSTaskHost>>(), this.TaskHosts.Where<KeyValuePair<string, UHSTaskHost>>((KeyValuePair<string, UHSTaskHost> pr) => pr.Value.TaskStatus == 0).Count<KeyValuePair<string, UHSTaskHost>>() }));
+			this.RecordStat("GetHosts", string.Format("Complete: {0} Hosts, {1} Status(-1), {2} Status(-2), {3} Status(0)", this.TaskHosts.Count, this.TaskHosts.Count(pr => pr.Value.TaskStatus == -1), this.TaskHosts.Count(pr => pr.Value.TaskStatus == -2), this.TaskHosts.Count(pr => pr.Value.TaskStatus == 0)));
 		}
 
         /// <summary>
@@ -340,21 +340,21 @@ namespace UpdateHostSettings
         /// </summary>
         private void GetLatestInstallReport(ProxyHA prxha, UHSTaskHost Host)
         {
-            IProxyHAHostReport proxyHAHostReport = null;
-            DateTime dateTime = new DateTime(1970, 1, 1);
+            IProxyHAHostReport latestReport = null;
+            DateTime latestTime = new DateTime(1970, 1, 1);
             foreach (IProxyHAHostReport hostReport in prxha.getHostReports(ProxySDKv10.HostReportType.hostreportInstall))
             {
-                DateTime dateTime1 = (DateTime)hostReport.dateTime;
-                if (dateTime1 <= dateTime)
+                DateTime reportTime = (DateTime)hostReport.dateTime;
+                if (reportTime <= latestTime)
                 {
                     continue;
                 }
-                proxyHAHostReport = hostReport;
-                dateTime = dateTime1;
+                latestReport = hostReport;
+                latestTime = reportTime;
             }
-            if (proxyHAHostReport != null)
+            if (latestReport != null)
             {
-                Host.TaskExtra = UHSHelpers.StripCRLF(proxyHAHostReport.getContents());
+                Host.TaskExtra = UHSHelpers.StripCRLF(latestReport.getContents());
             }
         }
 
@@ -363,15 +363,15 @@ namespace UpdateHostSettings
             bool is64bit = false;
             try
             {
-                int num = prxha.status.platformID;
+                int platform = prxha.status.platformID;
                 // Bits 13–15 of platformID, masked with 0xE000, are compared against 0xA000 for
                 // 64-bit and 0x8000 for 32-bit. Any other value, or an exception while reading
                 // status, gives false.
-                if ((num & 57344) == 40960)
+                if ((platform & 57344) == 40960)
                 {
                     is64bit = true;
                 }
-                else if ((num & 57344) == 32768)
+                else if ((platform & 57344) == 32768)
                 {
                     is64bit = false;
                 }
@@ -388,9 +388,9 @@ namespace UpdateHostSettings
         /// </summary>
         private static string GetRecordString(IntPtr hRecord, uint id)
         {
-            uint num = 1024;
-            StringBuilder stringBuilder = new StringBuilder((int)(num + 1));
-            if (UHSTask.MsiRecordGetString(hRecord, id, stringBuilder, ref num) != 0)
+            uint size = 1024;
+            StringBuilder stringBuilder = new StringBuilder((int)(size + 1));
+            if (UHSTask.MsiRecordGetString(hRecord, id, stringBuilder, ref size) != 0)
             {
                 return null;
             }
@@ -404,121 +404,121 @@ namespace UpdateHostSettings
         /// </summary>
         public static string GetHostMsiVersion(string lpszFilename, bool bWant64Bit, ref string errMsg)
         {
-            string str = "";
-            string str1 = "";
-            string str2 = "";
+            string upgradeCode = "";
+            string platform = "";
+            string productName = "";
             errMsg = "";
-            IntPtr zero = IntPtr.Zero;
-            uint num = UHSTask.MsiOpenDatabase(lpszFilename, IntPtr.Zero, out zero);
-            if (num != 0)
+            IntPtr hDatabase = IntPtr.Zero;
+            uint rc = UHSTask.MsiOpenDatabase(lpszFilename, IntPtr.Zero, out hDatabase);
+            if (rc != 0)
             {
-                errMsg = string.Format("Cannot open MSI file, error code = {0}", num);
+                errMsg = string.Format("Cannot open MSI file, error code = {0}", rc);
                 return "";
             }
-            string str3 = "";
-            IntPtr number = IntPtr.Zero;
-            num = UHSTask.MsiDatabaseOpenView(zero, "SELECT * FROM Property", out number);
-            if (num == 0)
+            string productVersion = "";
+            IntPtr hView = IntPtr.Zero;
+            rc = UHSTask.MsiDatabaseOpenView(hDatabase, "SELECT * FROM Property", out hView);
+            if (rc == 0)
             {
-                num = UHSTask.MsiViewExecute(number, IntPtr.Zero);
-                if (num == 0)
+                rc = UHSTask.MsiViewExecute(hView, IntPtr.Zero);
+                if (rc == 0)
                 {
-                    IntPtr zero1 = IntPtr.Zero;
-                    while (UHSTask.MsiViewFetch(number, out zero1) == 0)
+                    IntPtr hRecord = IntPtr.Zero;
+                    while (UHSTask.MsiViewFetch(hView, out hRecord) == 0)
                     {
-                        string recordString = UHSTask.GetRecordString(zero1, 1);
-                        string str4 = UHSTask.GetRecordString(zero1, 2);
+                        string name = UHSTask.GetRecordString(hRecord, 1);
+                        string value = UHSTask.GetRecordString(hRecord, 2);
                         // Each record handle is closed as soon as its two fields are read. Only
                         // the view and database handles live past the loop.
-                        UHSTask.MsiCloseHandle(zero1);
-                        if (recordString == null || str4 == null)
+                        UHSTask.MsiCloseHandle(hRecord);
+                        if (name == null || value == null)
                         {
                             continue;
                         }
-                        if (string.Compare(recordString, "ProductVersion", StringComparison.OrdinalIgnoreCase) == 0)
+                        if (string.Compare(name, "ProductVersion", StringComparison.OrdinalIgnoreCase) == 0)
                         {
-                            str3 = str4;
+                            productVersion = value;
                         }
-                        else if (string.Compare(recordString, "UpgradeCode", StringComparison.OrdinalIgnoreCase) == 0)
+                        else if (string.Compare(name, "UpgradeCode", StringComparison.OrdinalIgnoreCase) == 0)
                         {
-                            str = str4;
+                            upgradeCode = value;
                         }
-                        else if (string.Compare(recordString, "AUTHOREDPLATFORM", StringComparison.OrdinalIgnoreCase) == 0)
+                        else if (string.Compare(name, "AUTHOREDPLATFORM", StringComparison.OrdinalIgnoreCase) == 0)
                         {
-                            str1 = str4;
+                            platform = value;
                         }
-                        else if (string.Compare(recordString, "ProductName", StringComparison.OrdinalIgnoreCase) != 0)
+                        else if (string.Compare(name, "ProductName", StringComparison.OrdinalIgnoreCase) != 0)
                         {
                             continue;
                         }
                         else
                         {
-                            str2 = str4;
+                            productName = value;
                         }
                     }
-                    UHSTask.MsiViewClose(number);
+                    UHSTask.MsiViewClose(hView);
                 }
-                UHSTask.MsiCloseHandle(number);
+                UHSTask.MsiCloseHandle(hView);
             }
-            UHSTask.MsiCloseHandle(zero);
-            if (str.ToUpper() != "{EA621266-B692-11D4-8526-00A0243F43C0}")
+            UHSTask.MsiCloseHandle(hDatabase);
+            if (upgradeCode.ToUpper() != "{EA621266-B692-11D4-8526-00A0243F43C0}")
             {
-                errMsg = string.Format("This MSI is not a Host installer, product name is '{0}'", str2);
+                errMsg = string.Format("This MSI is not a Host installer, product name is '{0}'", productName);
                 return "";
             }
-            if (!bWant64Bit && str1.ToUpper() != "INTEL")
+            if (!bWant64Bit && platform.ToUpper() != "INTEL")
             {
-                errMsg = string.Format("Expected 32-bit installer for {0}, but MSI is wrong bitness/architecture.", str2);
+                errMsg = string.Format("Expected 32-bit installer for {0}, but MSI is wrong bitness/architecture.", productName);
                 return "";
             }
             // Reached only for a 32-bit INTEL match or a 64-bit AMD64 match. The product version
             // may still be empty if the MSI has no ProductVersion.
-            if (!bWant64Bit || !(str1.ToUpper() != "AMD64"))
+            if (!bWant64Bit || !(platform.ToUpper() != "AMD64"))
             {
-                return str3;
+                return productVersion;
             }
-            errMsg = string.Format("Expected 64-bit installer for {0}, but MSI is wrong bitness/architecture.", str2);
+            errMsg = string.Format("Expected 64-bit installer for {0}, but MSI is wrong bitness/architecture.", productName);
             return "";
         }
 
         public static string GetMsiVersion(string lpszFilename, ref string errMsg)
         {
             errMsg = "";
-            IntPtr zero = IntPtr.Zero;
-            uint num = UHSTask.MsiOpenDatabase(lpszFilename, IntPtr.Zero, out zero);
-            if (num != 0)
+            IntPtr hDatabase = IntPtr.Zero;
+            uint rc = UHSTask.MsiOpenDatabase(lpszFilename, IntPtr.Zero, out hDatabase);
+            if (rc != 0)
             {
-                errMsg = string.Format("GetMsiVersion({0}) cannot open MSI, rc = {1}", lpszFilename, num);
+                errMsg = string.Format("GetMsiVersion({0}) cannot open MSI, rc = {1}", lpszFilename, rc);
                 return "";
             }
-            string str = "";
-            IntPtr number = IntPtr.Zero;
-            num = UHSTask.MsiDatabaseOpenView(zero, "SELECT * FROM Property", out number);
-            if (num == 0)
+            string productVersion = "";
+            IntPtr hView = IntPtr.Zero;
+            rc = UHSTask.MsiDatabaseOpenView(hDatabase, "SELECT * FROM Property", out hView);
+            if (rc == 0)
             {
-                num = UHSTask.MsiViewExecute(number, IntPtr.Zero);
-                if (num == 0)
+                rc = UHSTask.MsiViewExecute(hView, IntPtr.Zero);
+                if (rc == 0)
                 {
-                    IntPtr zero1 = IntPtr.Zero;
-                    while (UHSTask.MsiViewFetch(number, out zero1) == 0)
+                    IntPtr hRecord = IntPtr.Zero;
+                    while (UHSTask.MsiViewFetch(hView, out hRecord) == 0)
                     {
-                        string recordString = UHSTask.GetRecordString(zero1, 1);
-                        string str1 = UHSTask.GetRecordString(zero1, 2);
-                        UHSTask.MsiCloseHandle(zero1);
+                        string name = UHSTask.GetRecordString(hRecord, 1);
+                        string value = UHSTask.GetRecordString(hRecord, 2);
+                        UHSTask.MsiCloseHandle(hRecord);
                         // This comparison is case-sensitive, unlike the one in GetHostMsiVersion.
-                        if (recordString == null || !(recordString == "ProductVersion"))
+                        if (name == null || !(name == "ProductVersion"))
                         {
                             continue;
                         }
-                        str = str1;
+                        productVersion = value;
                         break;
                     }
-                    UHSTask.MsiViewClose(number);
+                    UHSTask.MsiViewClose(hView);
                 }
-                UHSTask.MsiCloseHandle(number);
+                UHSTask.MsiCloseHandle(hView);
             }
-            UHSTask.MsiCloseHandle(zero);
-            return str;
+            UHSTask.MsiCloseHandle(hDatabase);
+            return productVersion;
         }
 
         /// <summary>
@@ -542,48 +542,47 @@ namespace UpdateHostSettings
         /// </summary>
         private async Task VisitHosts()
         {
-            int num = UHSTask.MaxVisitors();
+            int maxVisitors = UHSTask.MaxVisitors();
             // Initial and maximum count are equal, so each WaitAsync takes one of num visit slots.
             // VisitHost is expected to release its slot when it finishes, because the drain loop
             // at the end waits for all num slots.
-            this.visit_ = new SemaphoreSlim(num, num);
+            this.visit_ = new SemaphoreSlim(maxVisitors, maxVisitors);
             int visits = 0;
             int outerloops = 0;
-            LogManager.PrxLog.WriteInfo("VisitHosts: starting, with {0} visitors", new object[] { num });
-            this.RecordStat("VisitHosts", string.Format("Start: {0} Hosts, {1} Status(-1), {2} Status(-2), {3} Status(0)", new object[] { this.TaskHosts.Count, this.TaskHosts.Where<KeyValuePair<string, UHSTaskHost>>((KeyValuePair<string, UHSTaskHost> pr) => pr.Value.TaskStatus == -1).Count<KeyValuePair<string, UHSTaskHost>>(), this.TaskHosts.Where<KeyValuePair<string, UHSTaskHost>>((KeyValuePair<string, UHSTaskHost> pr) => pr.Value.TaskStatus == -2).Count<KeyValuePair<string, UHSTaskHost>>(), this.TaskHosts.Where<KeyValuePair<string, UHSTaskHost>>((KeyValuePair<string, UHSTaskHost> pr) => pr.Value.TaskStatus == 0).Count<KeyValuePair<string, UHSTaskHost>>() }));
+            LogManager.PrxLog.WriteInfo("VisitHosts: starting, with {0} visitors", maxVisitors);
+            this.RecordStat("VisitHosts", string.Format("Start: {0} Hosts, {1} Status(-1), {2} Status(-2), {3} Status(0)", this.TaskHosts.Count, this.TaskHosts.Count(pr => pr.Value.TaskStatus == -1), this.TaskHosts.Count(pr => pr.Value.TaskStatus == -2), this.TaskHosts.Count(pr => pr.Value.TaskStatus == 0)));
             // This query is lazy, so each Any() or Count() re-runs it against the current host
             // statuses.
-            IEnumerable<KeyValuePair<string, UHSTaskHost>> tasks = from pr in this.TaskHosts
+            IEnumerable<KeyValuePair<string, UHSTaskHost>> toVisit = from pr in this.TaskHosts
                                                                    where UHSTask.IsWorthVisiting(pr.Value.TaskStatus)
                                                                    select pr;
-            while (!this.abort_ && tasks.Any<KeyValuePair<string, UHSTaskHost>>())
+            while (!this.abort_ && toVisit.Any())
             {
-                LogManager.PrxLog.WriteInfo("VisitHosts: top of outer loop", new object[0]);
-                List<Task> tasks1 = new List<Task>();
+                LogManager.PrxLog.WriteInfo("VisitHosts: top of outer loop");
+                List<Task> running = new List<Task>();
                 // Hosts that already have a visitor from an earlier pass are skipped, so one host
                 // never gets two visitors at once.
-                foreach (KeyValuePair<string, UHSTaskHost> keyValuePair in from pr in tasks
+                foreach (KeyValuePair<string, UHSTaskHost> keyValuePair in from pr in toVisit
                                                                            where !pr.Value.HasVisitor
                                                                            select pr)
                 {
-                    LogManager.PrxLog.WriteInfo("VisitHosts: top of inner loop", new object[0]);
+                    LogManager.PrxLog.WriteInfo("VisitHosts: top of inner loop");
                     // Blocks the scheduling loop here when all slots are busy. This throttles how
                     // many VisitHost calls run at once.
                     await this.visit_.WaitAsync();
-                    LogManager.PrxLog.WriteInfo("VisitHosts: inner loop acquired visit token", new object[0]);
-                    int num1 = visits + 1;
-                    visits = num1;
+                    LogManager.PrxLog.WriteInfo("VisitHosts: inner loop acquired visit token");
+                    visits++;
                     Task task = Task.Run(() => this.VisitHost(keyValuePair.Value));
-                    tasks1.Add(task);
-                    LogManager.PrxLog.WriteInfo("VisitHosts: inner loop added visitor", new object[0]);
+                    running.Add(task);
+                    LogManager.PrxLog.WriteInfo("VisitHosts: inner loop added visitor");
                     if (this.abort_)
                     {
                         break;
                     }
                     // Completed tasks are pruned as the loop goes, so tasks1 only holds visits
                     // still running. Its count is what the progress message reports.
-                    int num2 = tasks1.RemoveAll((Task t) => t.IsCompleted);
-                    LogManager.PrxLog.WriteInfo("VisitHosts: inner loop removed {0} completed visitor(s)", new object[] { num2 });
+                    int removed = running.RemoveAll(t => t.IsCompleted);
+                    LogManager.PrxLog.WriteInfo("VisitHosts: inner loop removed {0} completed visitor(s)", removed);
                 }
                 // When aborting, the loop skips waiting for running visits. The drain below still
                 // waits for their slots before returning.
@@ -591,28 +590,23 @@ namespace UpdateHostSettings
                 {
                     break;
                 }
-                TaskProgress?.Invoke(this, new UHSTaskEventArgs(string.Format("Pass {0}, waiting for {1} new update(s) to complete", ++outerloops, tasks1.Count)));
-                LogManager.PrxLog.WriteInfo("VisitHosts: bottom of outer loop awaiting {0} visitor(s)", new object[] { tasks1.Count });
-                while (tasks1.Count > 0)
+                TaskProgress?.Invoke(this, new UHSTaskEventArgs(string.Format("Pass {0}, waiting for {1} new update(s) to complete", ++outerloops, running.Count)));
+                LogManager.PrxLog.WriteInfo("VisitHosts: bottom of outer loop awaiting {0} visitor(s)", running.Count);
+                while (running.Count > 0)
                 {
-                    await Task.WhenAny(tasks1);
-                    tasks1.RemoveAll((Task t) => t.IsCompleted);
-                    string fmt = "Pass {0}, waiting for {1} new update(s) to complete";
-                    var arg0 = outerloops;
-                    var arg1 = tasks1.Count;
-                    TaskProgress?.Invoke(this, new UHSTaskEventArgs( string.Format(fmt, arg0, arg1)));
+                    await Task.WhenAny(running);
+                    running.RemoveAll(t => t.IsCompleted);
+                    TaskProgress?.Invoke(this, new UHSTaskEventArgs(string.Format("Pass {0}, waiting for {1} new update(s) to complete", outerloops, running.Count)));
                 }
-                tasks = from pr in this.TaskHosts
+                toVisit = from pr in this.TaskHosts
                         where UHSTask.IsWorthVisiting(pr.Value.TaskStatus)
                         select pr;
-                LogManager.PrxLog.WriteInfo("VisitHosts: bottom of outer loop found {0} Host(s) left to visit", new object[] { tasks.Count<KeyValuePair<string, UHSTaskHost>>() });
-                if (tasks.Any<KeyValuePair<string, UHSTaskHost>>())
+                LogManager.PrxLog.WriteInfo("VisitHosts: bottom of outer loop found {0} Host(s) left to visit", toVisit.Count());
+                if (toVisit.Any())
                 {
-                    var arg0 = outerloops;
-                    var arg1 = tasks.Count<KeyValuePair<string, UHSTaskHost>>();
-                    TaskProgress?.Invoke(this, new UHSTaskEventArgs( string.Format("Pass {0} complete, {1} Hosts left to visit, waiting for an external event or {2} minute timeout", arg0, arg1, 5)));
-                    LogManager.PrxLog.WriteInfo("VisitHosts: bottom of outer loop waiting for abort or new Host ctrl connection, up to {0} minutes", new object[] { 5 });
-                    if (await Task.Run<int>(delegate
+                    TaskProgress?.Invoke(this, new UHSTaskEventArgs(string.Format("Pass {0} complete, {1} Hosts left to visit, waiting for an external event or {2} minute timeout", outerloops, toVisit.Count(), 5)));
+                    LogManager.PrxLog.WriteInfo("VisitHosts: bottom of outer loop waiting for abort or new Host ctrl connection, up to {0} minutes", 5);
+                    if (await Task.Run(delegate
                     {
                         // Index 0 is abortEv_, so a result of 0 means abort and ends the outer
                         // loop. A host event (1) or the 300000 ms timeout (5 minutes) starts
@@ -624,22 +618,21 @@ namespace UpdateHostSettings
                     }
                 }
             }
-            LogManager.PrxLog.WriteInfo("VisitHosts: exited outer loop", new object[0]);
+            LogManager.PrxLog.WriteInfo("VisitHosts: exited outer loop");
             // Takes all num slots back. This returns only after every visitor started above has
             // released its slot, so statistics and status are read after all visits have finished.
             int i = 0;
-            while (i < num)
+            while (i < maxVisitors)
             {
                 await this.visit_.WaitAsync();
-                int num3 = i + 1;
-                i = num3;
+                i++;
             }
-            this.RecordStat("VisitHosts", string.Format("Complete: {0} Hosts, {1} Status(-1), {2} Status(0), {3} Visits", new object[] { this.TaskHosts.Count, this.TaskHosts.Where<KeyValuePair<string, UHSTaskHost>>((KeyValuePair<string, UHSTaskHost> pr) => pr.Value.TaskStatus == -1).Count<KeyValuePair<string, UHSTaskHost>>(), this.TaskHosts.Where<KeyValuePair<string, UHSTaskHost>>((KeyValuePair<string, UHSTaskHost> pr) => pr.Value.TaskStatus == 0).Count<KeyValuePair<string, UHSTaskHost>>(), visits }));
+            this.RecordStat("VisitHosts", string.Format("Complete: {0} Hosts, {1} Status(-1), {2} Status(0), {3} Visits", this.TaskHosts.Count, this.TaskHosts.Count(pr => pr.Value.TaskStatus == -1), this.TaskHosts.Count(pr => pr.Value.TaskStatus == 0), visits));
         }
 
         private void TaskPrxGW_onActiveHostCtrlDataChanged(ActiveHostCtrlConnectionProperty eFlags, IProxyGWHostCtrlConnection pHostCtrlConnection)
         {
-            string str = string.Concat("w=", pHostCtrlConnection.workstationID);
+            string hostKey = string.Concat("w=", pHostCtrlConnection.workstationID);
             // Only changes to the flags in s_InterestingActiveHostCtrlConnectionProperties count.
             // Connections that are neither connected nor inbound are ignored.
             if (((int)eFlags & UHSTask.s_InterestingActiveHostCtrlConnectionProperties) == 0)
@@ -650,16 +643,16 @@ namespace UpdateHostSettings
             {
                 return;
             }
-            int num = this.TaskHosts.Where<KeyValuePair<string, UHSTaskHost>>((KeyValuePair<string, UHSTaskHost> pr) =>
+            int waiting = this.TaskHosts.Where(pr =>
             {
                 // Host keys are expected in the form "w=" followed by the workstation ID.
-                if (pr.Key != str)
+                if (pr.Key != hostKey)
                 {
                     return false;
                 }
                 return UHSTask.IsWorthVisiting(pr.Value.TaskStatus);
-            }).Count<KeyValuePair<string, UHSTaskHost>>();
-            if (num > 0)
+            }).Count();
+            if (waiting > 0)
             {
                 // Wakes VisitHosts early from its five-minute wait, but only for a host that still
                 // needs a visit.
@@ -672,9 +665,8 @@ namespace UpdateHostSettings
             // A result of 0 is treated as a normal disconnect, and nothing is aborted or shown.
             if (hrResult != 0)
             {
-                LogManager.PrxLog.WriteInfo("TaskPrxGW_onDisconnect: Gateway ({1}) disconnected, hr=0x{0:x}", new object[] { hrResult, this.TaskGatewayStation });
+                LogManager.PrxLog.WriteInfo("TaskPrxGW_onDisconnect: Gateway ({1}) disconnected, hr=0x{0:x}", hrResult, this.TaskGatewayStation);
                 this.AbortTask();
-                _ = new ProxyErrorInfo();
                 MessageBox.Show(string.Format("Connection to Gateway {0} terminated.\nError code: 0x{1:X}\nError text: {2}", this.TaskGatewayStation, hrResult, UHSHelpers.ConvertHresultToErrorString(hrResult)));
             }
         }
@@ -687,14 +679,11 @@ namespace UpdateHostSettings
         /// </summary>
         public async Task VerifyTask(bool bVerifyGatewayConnectivityOnly = false)
         {
-            int num;
-            string str = "";
+            int result;
+            string message = "";
             Task<int> task = null;
-            ProxyGW prxGW = this.TaskPrxGW;
-            bool flag = false;
-            try
+            lock (this.TaskPrxGW)
             {
-                Monitor.Enter(prxGW, ref flag);
                 this.TaskStatus = UHSTaskStatus.running;
                 // A verification is already in progress, so this call awaits the same connect task
                 // instead of starting another.
@@ -711,27 +700,18 @@ namespace UpdateHostSettings
                     this.accountsupport_ = false;
                     this.limitedadmin_ = false;
                     this.zerogroupcount_ = false;
-                    Task<int> task1 = Task.Run<int>(new Func<int>(this.ConnectToGateway));
-                    Task<int> task2 = task1;
-                    task = task1;
-                    this.verify_ = task2;
+                    task = Task.Run(this.ConnectToGateway);
+                    this.verify_ = task;
                 }
             }
-            finally
-            {
-                if (flag)
-                {
-                    Monitor.Exit(prxGW);
-                }
-            }
-            num = await task;
-            this.TaskGatewayStatus = num;
-            if (num == 0)
+            result = await task;
+            this.TaskGatewayStatus = result;
+            if (result == 0)
             {
                 try
                 {
                     IProxyVersion gatewayVersion = this.TaskPrxGW.settings.gatewayVersion;
-                    Console.WriteLine(string.Format("Gateway {0} version: {1}.{2}.{3}", new object[] { this.TaskGatewayStation, gatewayVersion.major, gatewayVersion.minor, gatewayVersion.buildNo }));
+                    Console.WriteLine(string.Format("Gateway {0} version: {1}.{2}.{3}", this.TaskGatewayStation, gatewayVersion.major, gatewayVersion.minor, gatewayVersion.buildNo));
                     this.IsV10 = gatewayVersion.major >= 10;
                     // Version support is reached by any major above 10, by a 10.x build of 3478 or
                     // more, by a 10.1+ build exactly 42, or by a 9.x build of 3098 or more. For
@@ -743,13 +723,13 @@ namespace UpdateHostSettings
                     this.limitedadmin_ = this.TaskPrxGW.currentAuthenticatedUser.userCategory == UserCategoryEnum.usercatLimitedAdmin;
                     // Only gateways with major version 10 or higher use getAllGroups. Older ones
                     // use getGroups.
-                    IProxyGWGroups allGroups = (this.IsV10 ? this.TaskPrxGW.getAllGroups() : this.TaskPrxGW.getGroups());
+                    IProxyGWGroups groups = (this.IsV10 ? this.TaskPrxGW.getAllGroups() : this.TaskPrxGW.getGroups());
                     // Starts as true and is cleared by the first group of a supported type. An
                     // empty group list leaves it true.
                     this.zerogroupcount_ = true;
-                    foreach (IProxyGWGroup allGroup in allGroups)
+                    foreach (IProxyGWGroup group in groups)
                     {
-                        if (!UHSHelpers.IsSupportedGroupType(allGroup.GroupType))
+                        if (!UHSHelpers.IsSupportedGroupType(group.GroupType))
                         {
                             continue;
                         }
@@ -783,36 +763,36 @@ namespace UpdateHostSettings
                         string taskData = this.TaskSteps[0].TaskData ?? "";
                         if (taskData.Length > 0 && !File.Exists(taskData))
                         {
-                            str = string.Format("32-bit Install Image file {0} does not exist or is inaccessible.", taskData);
-                            num = 2;
+                            message = string.Format("32-bit Install Image file {0} does not exist or is inaccessible.", taskData);
+                            result = 2;
                         }
                         else if (taskData.Length > 0)
                         {
-                            string str1 = "";
-                            if (UHSTask.GetHostMsiVersion(taskData, false, ref str1) == "")
+                            string msiErrors = "";
+                            if (UHSTask.GetHostMsiVersion(taskData, false, ref msiErrors) == "")
                             {
-                                str = string.Format("32-bit Install Image file {0} is invalid. {1}", taskData, str1);
+                                message = string.Format("32-bit Install Image file {0} is invalid. {1}", taskData, msiErrors);
                                 // The same value is in DontBother_.
-                                num = (int)UHSErrors.E_INVALIDARG;
+                                result = (int)UHSErrors.E_INVALIDARG;
                             }
                         }
                         string taskLongData = this.TaskSteps[0].TaskLongData ?? "";
                         // The 64-bit image is checked only if the 32-bit check passed, so only the
                         // first error message is kept.
-                        if (num == 0 && taskLongData.Length > 0)
+                        if (result == 0 && taskLongData.Length > 0)
                         {
                             if (!File.Exists(taskLongData))
                             {
-                                str = string.Format("64-bit Install Image file {0} does not exist or is inaccessible.", taskLongData);
-                                num = 2;
+                                message = string.Format("64-bit Install Image file {0} does not exist or is inaccessible.", taskLongData);
+                                result = 2;
                             }
                             else
                             {
-                                string str2 = "";
-                                if (UHSTask.GetHostMsiVersion(taskLongData, true, ref str2) == "")
+                                string msiErrors = "";
+                                if (UHSTask.GetHostMsiVersion(taskLongData, true, ref msiErrors) == "")
                                 {
-                                    str = string.Format("64-bit Install Image file {0} is invalid. {1}", taskLongData, str2);
-                                    num = (int)UHSErrors.E_INVALIDARG;
+                                    message = string.Format("64-bit Install Image file {0} is invalid. {1}", taskLongData, msiErrors);
+                                    result = (int)UHSErrors.E_INVALIDARG;
                                 }
                             }
                         }
@@ -820,14 +800,14 @@ namespace UpdateHostSettings
                 }
                 catch (Exception exception)
                 {
-                    num = exception.HResult;
+                    result = exception.HResult;
                 }
             }
             // A result of -1 sends the task back to init instead of error.
             // TaskGatewayStatusDescription reports this case as "could not be verified".
-            if (num != -1)
+            if (result != -1)
             {
-                if (num != 0)
+                if (result != 0)
                 {
                     this.TaskStatus = UHSTaskStatus.error;
                 }
@@ -840,69 +820,57 @@ namespace UpdateHostSettings
             {
                 this.TaskStatus = UHSTaskStatus.init;
             }
-            if (str == "")
+            if (message == "")
             {
-                str = this.TaskGatewayStatusDescription();
+                message = this.TaskGatewayStatusDescription();
             }
-            this.TaskStatusErrorMessage = str;
-            ProxyGW prxGW1 = this.TaskPrxGW;
-            bool flag1 = false;
-            try
+            this.TaskStatusErrorMessage = message;
+            lock (this.TaskPrxGW)
             {
-                Monitor.Enter(prxGW1, ref flag1);
                 // Clears the shared task under the same monitor, so the next VerifyTask call
                 // starts a fresh connect.
                 this.verify_ = null;
             }
-            finally
-            {
-                if (flag1)
-                {
-                    Monitor.Exit(prxGW1);
-                }
-            }
-            TaskProgress?.Invoke(this, new UHSTaskEventArgs(str));
+            TaskProgress?.Invoke(this, new UHSTaskEventArgs(message));
         }
 
         public string TaskGatewayStatusDescription()
         {
-            string str;
-            int taskGatewayStatus = this.TaskGatewayStatus;
-            if (taskGatewayStatus == -1)
+            string description;
+            if (this.TaskGatewayStatus == -1)
             {
-                str = "Task could not be verified";
+                description = "Task could not be verified";
             }
-            else if (taskGatewayStatus != 0)
+            else if (this.TaskGatewayStatus != 0)
             {
-                _ = new ProxyErrorInfo();
-                str = string.Format("Task failed: {0} (0x{1:X})", UHSHelpers.ConvertHresultToErrorString(this.TaskGatewayStatus), this.TaskGatewayStatus);
+                description = string.Format("Task failed: {0} (0x{1:X})", UHSHelpers.ConvertHresultToErrorString(this.TaskGatewayStatus), this.TaskGatewayStatus);
             }
             else if (!this.versionsupport_)
             {
-                str = "Warning: Gateway version does not support guaranteed access to all Hosts.";
+                description = "Warning: Gateway version does not support guaranteed access to all Hosts.";
             }
             else if (this.limitedadmin_)
             {
-                str = "Warning: All concurrent administrative licenses were in use at login time. User account is running in restricted administrative mode and does not provide guaranteed access to all Hosts.";
+                description = "Warning: All concurrent administrative licenses were in use at login time. User account is running in restricted administrative mode and does not provide guaranteed access to all Hosts.";
             }
             else if (this.zerogroupcount_)
             {
-                str = "Warning: User account does not have access rights to any groups. Please use a different account.";
+                description = "Warning: User account does not have access rights to any groups. Please use a different account.";
             }
             else if (this.accountsupport_)
             {
-                str = "Task Verified";
+                description = "Task Verified";
             }
             else
             {
-                str = "Warning: User account does not provide guaranteed access to all Hosts.";
+                description = "Warning: User account does not provide guaranteed access to all Hosts.";
             }
-            return str;
+            return description;
         }
 
         public void AbortTask()
         {
-            LogManager.PrxLog.WriteInfo("AbortTask() called - interrupting task processing", new object[0]);
+            LogManager.PrxLog.WriteInfo("AbortTask() called - interrupting task processing");
             this.abort_ = true;
             this.abortEv_.Set();
         }
@@ -948,10 +916,10 @@ namespace UpdateHostSettings
                 if (this.prxgw_ == null)
                 {
                     this.prxgw_ = new ProxyGW();
-                    string str = $"{BrandInfoManaged.Resource1.ProductName} Host Updater";
-                    this.prxgw_.appname = str;
-                    this.prxgw_.customization.productName = str;
-                    this.prxgw_.customization.messageCaption = str;
+                    string name = $"{BrandInfoManaged.Resource1.ProductName} Host Updater";
+                    this.prxgw_.appname = name;
+                    this.prxgw_.customization.productName = name;
+                    this.prxgw_.customization.messageCaption = name;
                 }
                 return this.prxgw_;
             }
@@ -965,12 +933,10 @@ namespace UpdateHostSettings
         {
             get
             {
-                string str;
                 lock (this.credentialsLock_)
                 {
-                    str = this.SecureStringToString(this.credentials_);
+                    return this.SecureStringToString(this.credentials_);
                 }
-                return str;
             }
             set
             {
@@ -979,10 +945,8 @@ namespace UpdateHostSettings
                     // Replaces the stored credentials one character at a time under the lock, so
                     // readers never see a half-written value.
                     this.credentials_.Clear();
-                    string str = value;
-                    for (int i = 0; i < str.Length; i++)
+                    foreach (char ch in value)
                     {
-                        char ch = str[i];
                         this.credentials_.AppendChar(ch);
                     }
                 }

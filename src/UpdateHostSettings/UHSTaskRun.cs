@@ -62,7 +62,7 @@ namespace UpdateHostSettings
 			}
 			catch (Exception exception)
 			{
-				LogManager.PrxLog.WriteError("ConnectToGateway error:", new object[0]);
+				LogManager.PrxLog.WriteError("ConnectToGateway error:");
 				LogManager.PrxLog.WriteException(exception);
 				return exception.HResult;
 			}
@@ -93,7 +93,7 @@ namespace UpdateHostSettings
 			this.TaskPrxGW.onDisconnect += this.TaskPrxGW_onDisconnect;
 			this.TaskStatus = UHSTaskStatus.running;
 			this.TaskUpdate = DateTime.Now;
-			await Task.Run(new Action(this.GetHosts));
+			await Task.Run(this.GetHosts);
 			UHSTaskManager.Instance.SaveTask(this);
 			await this.VisitHosts();
 			this.TaskStatus = this.abort_ ? UHSTaskStatus.paused : UHSTaskStatus.complete;
@@ -159,7 +159,7 @@ namespace UpdateHostSettings
 							}
 							else if ((version = UHSTask.GetMsiVersion(msi, ref errMsg)) == "")
 							{
-								LogManager.PrxLog.WriteError(errMsg, new object[0]);
+								LogManager.PrxLog.WriteError(errMsg);
 								result = (int)UHSErrors.E_INVALIDARG;
 							}
 							else
@@ -204,7 +204,7 @@ namespace UpdateHostSettings
 					}
 					catch (Exception exception)
 					{
-						LogManager.PrxLog.WriteError("VisitHost {0} error:", new object[] { host.HostId });
+						LogManager.PrxLog.WriteError("VisitHost {0} error:", host.HostId);
 						LogManager.PrxLog.WriteException(exception);
 						result = exception.HResult;
 					}
