@@ -250,7 +250,6 @@ namespace UpdateHostSettings
         private void panelTaskName_Next()
         {
             string taskName = textBoxTaskName.Text.Trim();
-            bool useLoggedInUser = radioAccountSpecificUser.Checked;
 
             if (taskName.Length == 0)
             {
@@ -544,12 +543,12 @@ namespace UpdateHostSettings
             // With empty text nothing is saved and the page stays open without a message.
             if (textBoxJson.Text.Length > 0)
             {
-                ProxyJsonPropertyBag jpg = new ProxyJsonPropertyBag();
+                ProxyJsonPropertyBag jsonBag = new ProxyJsonPropertyBag();
                 // Parse the JSON string to check for syntax errors
                 string errors = "";
                 try
                 {
-                    jpg.SetContentsAsJsonString(textBoxJson.Text, out errors);
+                    jsonBag.SetContentsAsJsonString(textBoxJson.Text, out errors);
                 }
                 catch(Exception ex)
                 {

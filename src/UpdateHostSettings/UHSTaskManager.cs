@@ -433,7 +433,7 @@ namespace UpdateHostSettings
                         // The row count only presizes the dictionary. ExecuteScalar's result goes
                         // through ToString and int.Parse because the driver's numeric type for
                         // Count(*) is not relied on.
-                        int rows = (int)int.Parse(commandTemp.ExecuteScalar().ToString());
+                        int rows = int.Parse(commandTemp.ExecuteScalar().ToString());
                         taskItem.TaskHosts = new Dictionary<string, UHSTaskHost>(rows);
                         // The command keeps its TaskId parameter, so only the text changes for the
                         // second query.
