@@ -473,7 +473,7 @@ namespace UpdateHostSettings
             }
             // Reached only for a 32-bit INTEL match or a 64-bit AMD64 match. The product version
             // may still be empty if the MSI has no ProductVersion.
-            if (!bWant64Bit || !(platform.ToUpper() != "AMD64"))
+            if (!bWant64Bit || platform.ToUpper() == "AMD64")
             {
                 return productVersion;
             }
@@ -506,7 +506,7 @@ namespace UpdateHostSettings
                         string value = UHSTask.GetRecordString(hRecord, 2);
                         UHSTask.MsiCloseHandle(hRecord);
                         // This comparison is case-sensitive, unlike the one in GetHostMsiVersion.
-                        if (name == null || !(name == "ProductVersion"))
+                        if (name == null || name != "ProductVersion")
                         {
                             continue;
                         }
