@@ -216,8 +216,8 @@ namespace UpdateHostSettings
 
 		public void RecordStat(string StatName, string StatValue)
 		{
-			string str = string.Format("RecordStat({0}, {1})", StatName, StatValue);
-			LogManager.PrxLog.WriteInfo(str);
+			string message = string.Format("RecordStat({0}, {1})", StatName, StatValue);
+			LogManager.PrxLog.WriteInfo(message);
 			using (OdbcConnection odbcConnection = new OdbcConnection(UHSDatabase.Instance.ConnectionString))
 			{
 				try
@@ -543,9 +543,9 @@ namespace UpdateHostSettings
         private async Task VisitHosts()
         {
             int maxVisitors = UHSTask.MaxVisitors();
-            // Initial and maximum count are equal, so each WaitAsync takes one of num visit slots.
-            // VisitHost is expected to release its slot when it finishes, because the drain loop
-            // at the end waits for all num slots.
+            // Initial and maximum count are equal, so each WaitAsync takes one of maxVisitors visit
+            // slots. VisitHost is expected to release its slot when it finishes, because the drain
+            // loop at the end waits for all of them.
             this.visit_ = new SemaphoreSlim(maxVisitors, maxVisitors);
             int visits = 0;
             int outerloops = 0;
@@ -554,8 +554,8 @@ namespace UpdateHostSettings
             // This query is lazy, so each Any() or Count() re-runs it against the current host
             // statuses.
             IEnumerable<KeyValuePair<string, UHSTaskHost>> toVisit = from pr in this.TaskHosts
-                                                                   where UHSTask.IsWorthVisiting(pr.Value.TaskStatus)
-                                                                   select pr;
+                                                                     where UHSTask.IsWorthVisiting(pr.Value.TaskStatus)
+                                                                     select pr;
             while (!this.abort_ && toVisit.Any())
             {
                 LogManager.PrxLog.WriteInfo("VisitHosts: top of outer loop");
@@ -579,7 +579,7 @@ namespace UpdateHostSettings
                     {
                         break;
                     }
-                    // Completed tasks are pruned as the loop goes, so tasks1 only holds visits
+                    // Completed tasks are pruned as the loop goes, so running only holds visits
                     // still running. Its count is what the progress message reports.
                     int removed = running.RemoveAll(t => t.IsCompleted);
                     LogManager.PrxLog.WriteInfo("VisitHosts: inner loop removed {0} completed visitor(s)", removed);
@@ -599,8 +599,8 @@ namespace UpdateHostSettings
                     TaskProgress?.Invoke(this, new UHSTaskEventArgs(string.Format("Pass {0}, waiting for {1} new update(s) to complete", outerloops, running.Count)));
                 }
                 toVisit = from pr in this.TaskHosts
-                        where UHSTask.IsWorthVisiting(pr.Value.TaskStatus)
-                        select pr;
+                          where UHSTask.IsWorthVisiting(pr.Value.TaskStatus)
+                          select pr;
                 LogManager.PrxLog.WriteInfo("VisitHosts: bottom of outer loop found {0} Host(s) left to visit", toVisit.Count());
                 if (toVisit.Any())
                 {
@@ -619,7 +619,7 @@ namespace UpdateHostSettings
                 }
             }
             LogManager.PrxLog.WriteInfo("VisitHosts: exited outer loop");
-            // Takes all num slots back. This returns only after every visitor started above has
+            // Takes all maxVisitors slots back. This returns only after every visitor started above has
             // released its slot, so statistics and status are read after all visits have finished.
             int i = 0;
             while (i < maxVisitors)
