@@ -56,7 +56,7 @@ namespace UpdateHostSettings.Tests
             List<string[]> hosts = WizardTests.Rows("SELECT HostId, TaskStatus, TaskStep FROM TaskHosts WHERE TaskId = ? ORDER BY HostId", task.TaskId);
             Assert.Equal(new[] { "w=1001", "0", "1" }, hosts[0]);
             Assert.Equal(4, hosts.Count);
-            Assert.Equal(new[] { "GetHosts", "GetHosts", "VisitHosts", "VisitHosts" }, WizardTests.Rows("SELECT StatName FROM TaskStats WHERE TaskId = ? ORDER BY StatTime", task.TaskId).Select(r => r[0]));
+            Assert.Equal(new[] { "GetHosts", "GetHosts", "VisitHosts", "VisitHosts" }, WizardTests.Rows("SELECT StatName FROM TaskStats WHERE TaskId = ? ORDER BY rowid", task.TaskId).Select(r => r[0]));
             Assert.Equal(((int)UHSTaskStatus.complete).ToString(), WizardTests.Rows("SELECT TaskStatus FROM Tasks WHERE TaskId = ?", task.TaskId).Single()[0]);
         }
 
@@ -136,7 +136,7 @@ namespace UpdateHostSettings.Tests
             await RunOnePass(task);
 
             Assert.Equal(UHSTaskStatus.paused, task.TaskStatus);
-            Assert.EndsWith("1 Visits", WizardTests.Rows("SELECT StatValue FROM TaskStats WHERE TaskId = ? AND StatName = 'VisitHosts' ORDER BY StatTime DESC", task.TaskId).First()[0]);
+            Assert.EndsWith("1 Visits", WizardTests.Rows("SELECT StatValue FROM TaskStats WHERE TaskId = ? AND StatName = 'VisitHosts' ORDER BY rowid DESC", task.TaskId).First()[0]);
         }
 
         [Fact]
